@@ -64,9 +64,9 @@ public class MusicManager : SingletonPrefab<MusicManager>
 
     IEnumerator FadeAudio(float time, Fade fadeType)
     {
-        // Ramps from 0 to the saved music volume, or back to 0. With time 1, i grows by deltaTime
-        // each frame, so the ramp lasts about a second.
-        float start = fadeType == Fade.In ? 0.0f : GetVolumeMusic();
+        // Ramps from 0 to the saved music volume, or from the current volume back to 0. With time 1,
+        // i grows by deltaTime each frame, so the ramp lasts about a second.
+        float start = fadeType == Fade.In ? 0.0f : currentAudoSourceMusic.volume;
         float end = fadeType == Fade.In ? GetVolumeMusic() : 0.0f;
         float i = 0.0f;
         float step = 1.0f / time;

@@ -1,0 +1,5 @@
+public enum TypeMoverObject
+{
+    TrafficCar,
+    Coin
+}
