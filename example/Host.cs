@@ -32,6 +32,7 @@ public class Host
 
     public static void Start()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         EngineLoop.Reset();
         SceneManager.builder = Build;
         SceneManager.LoadScene("Menu");
@@ -49,7 +50,7 @@ public class Host
         if (words[0] == "release" && pedals.ContainsKey(name)) pedals[name].OnPointerUp(pointer);
         else if (words[0] == "release") Input.held.Remove(Enum.Parse<KeyCode>(name));
         if (words[0] == "ads") Advertisement.result = name == "none" ? null : Enum.Parse<ShowResult>(name, true);
-        for (int i = words[0] == "wait" ? (int)Math.Round(float.Parse(name, CultureInfo.InvariantCulture) / Frame) : 0; i > 0; i--)
+        for (int i = words[0] == "wait" ? (int)Math.Round(float.Parse(name) / Frame) : 0; i > 0; i--)
         {
             EngineLoop.Step(Frame);
         }
@@ -72,15 +73,15 @@ public class Host
                 "lock: " + OnOff(menu.lockGameObject.activeSelf),
                 "buy: " + (menu.buyButton.gameObject.activeSelf ? menu.buyButtonText.text : "-"),
                 "play: " + OnOff(menu.playButton.interactable),
-                "music: " + Number(MusicManager.Instance.transform.FindChild("Music").GetComponent<AudioSource>().volume),
-                "sound: " + Number(AudioListener.volume),
+                "music: " + MusicManager.Instance.transform.FindChild("Music").GetComponent<AudioSource>().volume.ToString("0.##"),
+                "sound: " + AudioListener.volume.ToString("0.##"),
                 "banked: " + PlayerPrefs.GetInt("Coins"));
         }
         return string.Join(" | ", scene,
             "score: " + (int)PlayerMover.totalScore,
             "coins: " + PlayerMover.coins,
-            "speed: " + Number(PlayerMover.speed),
-            "x: " + Number(player.transform.position.x),
+            "speed: " + PlayerMover.speed.ToString("0.##"),
+            "x: " + player.transform.position.x.ToString("0.##"),
             "crashed: " + (PlayerMover.crashed ? "yes" : "no"),
             "gameover: " + OnOff(UiManagerGame.Instance.gameOverPanel.activeSelf),
             "best: " + best.text,
@@ -91,11 +92,6 @@ public class Host
     static string OnOff(bool on)
     {
         return on ? "on" : "off";
-    }
-
-    static string Number(float value)
-    {
-        return value.ToString("0.##", CultureInfo.InvariantCulture);
     }
 
     // The scenes' contents, as Unity would read them from the scene files.
@@ -154,8 +150,8 @@ public class Host
         player.leftPedal = AddPedal("left", hud.transform, -1);
         player.rightPedal = AddPedal("right", hud.transform, 1);
         // Riding with the player: traffic straight ahead, coins ahead in the right lane.
-        AddSpawner(car.transform, 0, TypeMoverObject.TrafficCar);
-        AddSpawner(car.transform, 1.5f, TypeMoverObject.Coin);
+        AddSpawner(car.transform, 0, TypeMoverObject.TrafficCar, "Car");
+        AddSpawner(car.transform, 1.5f, TypeMoverObject.Coin, "Coin");
         GameObject area = Child("Destroyer", car.transform, 0, 3);
         area.AddComponent<Destroyer>();
         BoxCollider2D box = area.AddComponent<BoxCollider2D>();
@@ -174,10 +170,7 @@ public class Host
     static Button AddButton(string name, Transform parent, Action onClick)
     {
         Button button = Child(name, parent, 0, 0).AddComponent<Button>();
-        if (onClick != null)
-        {
-            button.onClick.AddListener(onClick);
-        }
+        if (onClick != null) button.onClick.AddListener(onClick);
         buttons[name] = button;
         return button;
     }
@@ -202,21 +195,14 @@ public class Host
         return pedal;
     }
 
-    static void AddSpawner(Transform car, float x, TypeMoverObject type)
+    static void AddSpawner(Transform car, float x, TypeMoverObject type, string tag)
     {
-        Instantiator spawner = Child(type.ToString(), car, x, 6).AddComponent<Instantiator>();
+        Instantiator spawner = Child(tag, car, x, 6).AddComponent<Instantiator>();
         spawner.typeMoverObject = type;
-        spawner.trafficCarPrefab = Prefab("Car");
-        spawner.coinPrefab = Prefab("Coin");
-    }
-
-    // Unity keeps prefabs outside the scene: they take no part in play.
-    static GameObject Prefab(string tag)
-    {
-        GameObject prefab = new GameObject(tag);
+        // Unity keeps prefabs outside the scene: they take no part in play.
+        GameObject prefab = spawner.trafficCarPrefab = spawner.coinPrefab = new GameObject(tag);
         prefab.tag = tag;
         prefab.AddComponent<SpriteRenderer>();
         EngineLoop.objects.Remove(prefab);
-        return prefab;
     }
 }

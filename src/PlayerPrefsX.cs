@@ -1,30 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// PlayerPrefs with bools and bool arrays, under the same keys.
+/// PlayerPrefs with bools and bool arrays added, under the same keys.
 /// </summary>
-public class PlayerPrefsX
+public class PlayerPrefsX : PlayerPrefs
 {
-    public static int GetInt(string key, int defaultValue)
-    {
-        return PlayerPrefs.GetInt(key, defaultValue);
-    }
-
-    public static void SetInt(string key, int value)
-    {
-        PlayerPrefs.SetInt(key, value);
-    }
-
-    public static float GetFloat(string key, float defaultValue)
-    {
-        return PlayerPrefs.GetFloat(key, defaultValue);
-    }
-
-    public static void SetFloat(string key, float value)
-    {
-        PlayerPrefs.SetFloat(key, value);
-    }
-
     public static bool GetBool(string key, bool defaultValue)
     {
         return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;

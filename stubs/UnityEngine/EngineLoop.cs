@@ -1,23 +1,17 @@
 // Stand-in for the Unity engine, stand-in only: the frame loop that the host runs.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Advertisements;
 
 namespace UnityEngine
 {
     public static class EngineLoop
     {
-        public class Routine
-        {
-            public MonoBehaviour owner;
-            public IEnumerator steps;
-            public double resumeAt;
-        }
-
         public static List<GameObject> objects = new List<GameObject>();
-        internal static List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
+        internal static List<(Object obj, double at)> doomed = new List<(Object, double)>();
         internal static double time;
-        static List<Routine> routines = new List<Routine>();
+        static List<(MonoBehaviour owner, IEnumerator steps, double resumeAt)> routines = new List<(MonoBehaviour, IEnumerator, double)>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         // One frame: Start before a script's first Update, Update, coroutines, triggers, then
@@ -26,17 +20,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             time += deltaTime;
-            List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-            foreach (GameObject go in objects.ToArray())
-            {
-                foreach (Component component in go.components)
-                {
-                    if (component is MonoBehaviour script)
-                    {
-                        scripts.Add(script);
-                    }
-                }
-            }
+            List<MonoBehaviour> scripts = objects.SelectMany(go => go.components).OfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour script in scripts)
             {
                 if (Running(script) && !script.started)
@@ -47,29 +31,20 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour script in scripts)
             {
-                if (Running(script))
-                {
-                    script.Call("Update");
-                }
+                if (Running(script)) script.Call("Update");
             }
-            foreach (Routine routine in routines.ToArray())
+            foreach (var routine in routines.ToArray())
             {
-                if (!routine.owner)
-                {
-                    routines.Remove(routine);
-                }
-                else if (time >= routine.resumeAt)
-                {
-                    Resume(routine);
-                }
+                if (!routine.owner || time >= routine.resumeAt) routines.Remove(routine);
+                if (routine.owner && time >= routine.resumeAt) Resume(routine.owner, routine.steps);
             }
             Triggers();
-            foreach (KeyValuePair<Object, double> entry in doomed.ToArray())
+            foreach (var entry in doomed.ToArray())
             {
-                if (time >= entry.Value)
+                if (time >= entry.at)
                 {
                     doomed.Remove(entry);
-                    Kill(entry.Key);
+                    Kill(entry.obj);
                 }
             }
             objects.RemoveAll(go => go.destroyed);
@@ -80,14 +55,11 @@ namespace UnityEngine
             return script && script.enabled && script.gameObject.activeInHierarchy;
         }
 
-        internal static void Resume(Routine routine)
+        internal static void Resume(MonoBehaviour owner, IEnumerator steps)
         {
-            routines.Remove(routine);
-            if (routine.steps.MoveNext())
+            if (steps.MoveNext())
             {
-                WaitForSeconds wait = routine.steps.Current as WaitForSeconds;
-                routine.resumeAt = time + (wait == null ? 0 : wait.seconds);
-                routines.Add(routine);
+                routines.Add((owner, steps, time + ((steps.Current as WaitForSeconds)?.seconds ?? 0)));
             }
         }
 
@@ -95,15 +67,7 @@ namespace UnityEngine
         // begin or stop overlapping.
         static void Triggers()
         {
-            List<Collider2D> colliders = new List<Collider2D>();
-            foreach (GameObject go in objects)
-            {
-                Collider2D collider = go.GetComponent<Collider2D>();
-                if (collider && collider.enabled && go.activeInHierarchy)
-                {
-                    colliders.Add(collider);
-                }
-            }
+            List<Collider2D> colliders = objects.Select(go => go.GetComponent<Collider2D>()).Where(collider => collider && collider.enabled && collider.gameObject.activeInHierarchy).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -119,30 +83,24 @@ namespace UnityEngine
             }
             foreach ((Collider2D, Collider2D) pair in now)
             {
-                if (!touching.Contains(pair))
-                {
-                    Send("OnTriggerEnter2D", pair.Item1, pair.Item2);
-                }
+                if (!touching.Contains(pair)) Send("OnTriggerEnter2D", pair.Item1, pair.Item2);
             }
             foreach ((Collider2D, Collider2D) pair in touching)
             {
-                if (!now.Contains(pair) && pair.Item1 && pair.Item2)
-                {
-                    Send("OnTriggerExit2D", pair.Item1, pair.Item2);
-                }
+                if (!now.Contains(pair) && pair.Item1 && pair.Item2) Send("OnTriggerExit2D", pair.Item1, pair.Item2);
             }
             touching = now;
         }
 
         static void Send(string message, Collider2D a, Collider2D b)
         {
-            foreach (Component component in a.gameObject.components.ToArray())
+            foreach (MonoBehaviour script in a.gameObject.components.OfType<MonoBehaviour>().ToArray())
             {
-                (component as MonoBehaviour)?.Call(message, b);
+                script.Call(message, b);
             }
-            foreach (Component component in b.gameObject.components.ToArray())
+            foreach (MonoBehaviour script in b.gameObject.components.OfType<MonoBehaviour>().ToArray())
             {
-                (component as MonoBehaviour)?.Call(message, a);
+                script.Call(message, a);
             }
         }
 
@@ -174,21 +132,14 @@ namespace UnityEngine
                 {
                     root = root.parent;
                 }
-                if (!root.gameObject.kept)
-                {
-                    Kill(go);
-                }
+                if (!root.gameObject.kept) Kill(go);
             }
-            objects.RemoveAll(go => go.destroyed);
         }
 
         // For tests: ends every object and clears the loop, preferences, keys, ads and navmesh.
         public static void Reset()
         {
-            foreach (GameObject go in objects)
-            {
-                Kill(go);
-            }
+            objects.ForEach(Kill);
             objects.Clear();
             doomed.Clear();
             routines.Clear();

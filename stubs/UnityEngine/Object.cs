@@ -30,14 +30,10 @@ namespace UnityEngine
             return obj != null;
         }
 
-        public static void Destroy(Object obj)
+        // Ends the object at the end of the frame, or once t seconds of frame time have passed.
+        public static void Destroy(Object obj, float t = 0)
         {
-            Destroy(obj, 0);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            EngineLoop.doomed.Add(new KeyValuePair<Object, double>(obj, EngineLoop.time + t));
+            EngineLoop.doomed.Add((obj, EngineLoop.time + t));
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -50,10 +46,7 @@ namespace UnityEngine
             copy.transform.localScale = source.transform.localScale;
             foreach (Component component in source.components)
             {
-                if (!(component is Transform))
-                {
-                    copy.Attach((Component)component.MemberwiseClone());
-                }
+                if (!(component is Transform)) copy.Attach((Component)component.MemberwiseClone());
             }
             return copy as T;
         }
@@ -113,10 +106,7 @@ namespace UnityEngine
         {
             foreach (Component component in components)
             {
-                if (component is T found)
-                {
-                    return found;
-                }
+                if (component is T found) return found;
             }
             return null;
         }
@@ -154,7 +144,7 @@ namespace UnityEngine
         // Runs the routine to its first yield now; the frame loop resumes it.
         public void StartCoroutine(IEnumerator routine)
         {
-            EngineLoop.Resume(new EngineLoop.Routine { owner = this, steps = routine });
+            EngineLoop.Resume(this, routine);
         }
 
         public static void print(object message)
@@ -207,10 +197,7 @@ namespace UnityEngine
             parentTransform?.children.Remove(this);
             parentTransform = newParent;
             newParent?.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = world;
-            }
+            if (worldPositionStays) position = world;
         }
 
         public Transform FindChild(string childName)

@@ -90,16 +90,12 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (interactable && gameObject.activeInHierarchy)
-            {
-                onClick.Invoke();
-            }
+            if (interactable && gameObject.activeInHierarchy) onClick.Invoke();
         }
     }
 
     public class Toggle : MonoBehaviour, IPointerClickHandler
     {
-        public bool interactable = true;
         public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
         bool value = true;
 
@@ -119,10 +115,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (interactable && gameObject.activeInHierarchy)
-            {
-                isOn = !isOn;
-            }
+            if (gameObject.activeInHierarchy) isOn = !isOn;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public static float Distance(Vector2 a, Vector2 b)
         {
-            return Mathf.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
+            return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
         }
     }
 
@@ -61,11 +61,6 @@ namespace UnityEngine
             return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         }
 
-        public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
         public static Vector3 operator /(Vector3 a, float d)
         {
             return new Vector3(a.x / d, a.y / d, a.z / d);
@@ -76,16 +71,12 @@ namespace UnityEngine
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
 
-        // Unsigned angle in degrees, 0 when either vector is zero.
         public static float Angle(Vector3 from, Vector3 to)
         {
-            float lengths = Mathf.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (lengths == 0)
-            {
-                return 0;
-            }
+            double lengths = Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+            if (lengths == 0) return 0;
             float dot = from.x * to.x + from.y * to.y + from.z * to.z;
-            return (float)(Math.Acos(Mathf.Clamp(dot / lengths, -1, 1)) * 180 / Math.PI);
+            return (float)(Math.Acos(Math.Clamp(dot / lengths, -1, 1)) * 180 / Math.PI);
         }
     }
 
@@ -132,11 +123,6 @@ namespace UnityEngine
         public static float Sign(float f)
         {
             return f >= 0 ? 1 : -1;
-        }
-
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
         }
 
         public static float Round(float f)
@@ -215,7 +201,7 @@ namespace UnityEngine
     }
 
     // Kept in memory for the run.
-    public static class PlayerPrefs
+    public class PlayerPrefs
     {
         static Dictionary<string, object> values = new Dictionary<string, object>();
 
@@ -254,18 +240,12 @@ namespace UnityEngine
             values[key] = value;
         }
 
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
         public static void DeleteAll()
         {
             values.Clear();
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class RequireComponent : Attribute
     {
         public RequireComponent(Type type)
