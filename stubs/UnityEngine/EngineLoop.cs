@@ -35,8 +35,11 @@ namespace UnityEngine
             }
             foreach (var routine in routines.ToArray())
             {
-                if (!routine.owner || time >= routine.resumeAt) routines.Remove(routine);
-                if (routine.owner && time >= routine.resumeAt) Resume(routine.owner, routine.steps);
+                if (!routine.owner || time >= routine.resumeAt)
+                {
+                    routines.Remove(routine);
+                    if (routine.owner) Resume(routine.owner, routine.steps);
+                }
             }
             Triggers();
             foreach (var entry in doomed.ToArray())
