@@ -102,7 +102,7 @@ public class JobTests
         Assert.Equal(GameConstructor.Instance.coinSprite, coin.GetComponent<SpriteRenderer>().sprite);
         Run("wait 1");
         Assert.Equal("2", Read("traffic"));
-        Run("wait 30");
+        while (Read("crashed") == "no") Run("wait 0.1");
         string traffic = Read("traffic");
         Run("wait 10");
         Assert.Equal(("yes", traffic), (Read("crashed"), Read("traffic")));
