@@ -75,7 +75,7 @@ public class Host
                 "play: " + OnOff(menu.playButton.interactable),
                 "music: " + MusicManager.Instance.transform.FindChild("Music").GetComponent<AudioSource>().volume.ToString("0.##"),
                 "sound: " + AudioListener.volume.ToString("0.##"),
-                "banked: " + PlayerPrefs.GetInt("Coins"));
+                "banked: " + PlayerPrefs.GetInt("countCoins"));
         }
         return string.Join(" | ", scene,
             "score: " + (int)PlayerMover.totalScore,

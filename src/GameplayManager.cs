@@ -18,17 +18,17 @@ public class GameplayManager : MonoBehaviour
 
     public void GoToGarage()
     {
-        // Banks the run's score under the Coins key, truncated to whole coins, before the scene
+        // Banks the run's score into the coin balance, truncated to whole coins, before the scene
         // changes.
-        int totalCoins = PlayerPrefs.GetInt("Coins") + (int)PlayerMover.totalScore;
-        PlayerPrefs.SetInt("Coins", totalCoins);
+        int totalCoins = PlayerPrefs.GetInt("countCoins") + (int)PlayerMover.totalScore;
+        PlayerPrefs.SetInt("countCoins", totalCoins);
         SceneManager.LoadScene("Menu");
     }
 
     public void RestartGame()
     {
-        int totalCoins = PlayerPrefs.GetInt("Coins") + (int)PlayerMover.totalScore;
-        PlayerPrefs.SetInt("Coins", totalCoins);
+        int totalCoins = PlayerPrefs.GetInt("countCoins") + (int)PlayerMover.totalScore;
+        PlayerPrefs.SetInt("countCoins", totalCoins);
         SceneManager.LoadScene("Game");
     }
 
@@ -45,8 +45,8 @@ public class GameplayManager : MonoBehaviour
         else
         {
             // When no ad is ready, the run is banked once without doubling and the game restarts.
-            int totalCoins = PlayerPrefs.GetInt("Coins") + (int)PlayerMover.totalScore;
-            PlayerPrefs.SetInt("Coins", totalCoins);
+            int totalCoins = PlayerPrefs.GetInt("countCoins") + (int)PlayerMover.totalScore;
+            PlayerPrefs.SetInt("countCoins", totalCoins);
             SceneManager.LoadScene("Game");
         }
     }
@@ -59,8 +59,8 @@ public class GameplayManager : MonoBehaviour
         {
             case ShowResult.Finished:
                 PlayerMover.totalScore = PlayerMover.totalScore * 2;
-                int totalCoins = PlayerPrefs.GetInt("Coins") + (int)PlayerMover.totalScore;
-                PlayerPrefs.SetInt("Coins", totalCoins);
+                int totalCoins = PlayerPrefs.GetInt("countCoins") + (int)PlayerMover.totalScore;
+                PlayerPrefs.SetInt("countCoins", totalCoins);
                 SceneManager.LoadScene("Game");
                 break;
         }

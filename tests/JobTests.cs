@@ -162,7 +162,7 @@ public class JobTests
         int coins = PlayerMover.coins;
         float score = PlayerMover.totalScore;
         Run("ads " + ads, "click " + button);
-        Assert.Equal((scene, coins * coinsFactor, (int)(score * scoreFactor)), (Read("scene"), PlayerPrefs.GetInt("countCoins"), PlayerPrefs.GetInt("Coins")));
+        Assert.Equal((scene, coins * coinsFactor + (int)(score * scoreFactor)), (Read("scene"), PlayerPrefs.GetInt("countCoins")));
         Assert.Equal(scene == "Menu" || coinsFactor + scoreFactor == 0, PlayerMover.crashed);
     }
 
@@ -172,7 +172,7 @@ public class JobTests
     public void HoldingEscapeOrHomeLeavesWithoutBanking(string key)
     {
         Play(CoinRun.Append("hold " + key).ToArray());
-        Assert.Equal(("Menu", 0, 0), (Read("scene"), PlayerPrefs.GetInt("countCoins"), PlayerPrefs.GetInt("Coins")));
+        Assert.Equal(("Menu", "0"), (Read("scene"), Read("coins")));
     }
 
     // Audio and toggles
