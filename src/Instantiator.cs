@@ -34,7 +34,7 @@ public class Instantiator : MonoBehaviour
                 if (PlayerMover.crashed) break;
                 if (typeMoverObject == TypeMoverObject.TrafficCar)
                 {
-                    GameObject carTraffic = Instantiate(trafficCarPrefab, transform.position, Quaternion.identity) as GameObject;
+                    GameObject carTraffic = Instantiate(trafficCarPrefab, transform.position, Quaternion.identity);
                     carTraffic.transform.localScale = new Vector3(0.8f, 0.8f, 1f);
                     // Random.Range with int bounds excludes the upper value, so every sprite index
                     // is valid.
@@ -50,7 +50,7 @@ public class Instantiator : MonoBehaviour
                 }
                 else
                 {
-                    GameObject coin = Instantiate(coinPrefab, transform.position, Quaternion.identity) as GameObject;
+                    GameObject coin = Instantiate(coinPrefab, transform.position, Quaternion.identity);
                     coin.GetComponent<SpriteRenderer>().sprite = CyneVik.GameConstructor.GameConstructor.Instance.coinSprite;
                     if (!coin.GetComponent<CircleCollider2D>())
                     {
