@@ -48,12 +48,12 @@ public class Utils : MonoBehaviour
     }
 
 
-    public static Transform GetClosestTransform(Transform currenTransform, Transform[] enemies)
+    public static Transform GetClosestTransform(Transform currentTransform, Transform[] enemies)
     {
         // Returns null for an empty array.
         Transform tMin = null;
         float minDist = Mathf.Infinity;
-        Vector3 currentPos = currenTransform.position;
+        Vector3 currentPos = currentTransform.position;
         foreach (Transform t in enemies)
         {
             // Squared distances skip the square root and keep the same ordering.
@@ -70,11 +70,11 @@ public class Utils : MonoBehaviour
     /// Returns the transform farthest away. Returns null if the array is empty or every point
     /// coincides with the current position.
     /// </summary>
-    public static Transform GetNearestTransform(Transform currenTransform, Transform[] enemies)
+    public static Transform GetFarthestTransform(Transform currentTransform, Transform[] enemies)
     {
         Transform tMax = null;
         float maxDist = 0f;
-        Vector3 currentPos = currenTransform.position;
+        Vector3 currentPos = currentTransform.position;
         foreach (Transform t in enemies)
         {
             float dist = (t.position - currentPos).sqrMagnitude;

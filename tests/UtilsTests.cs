@@ -27,7 +27,7 @@ public class UtilsTests
         Assert.Equal((-0.5f, -1f, 5f, 1f), (bounds.min.x, bounds.min.y, bounds.max.x, bounds.max.y));
 
         Transform[] points = { At(0, 3), At(1, 0), At(0, -2) };
-        Assert.Equal((points[1], points[0], (Transform)null), (Utils.GetClosestTransform(parent, points), Utils.GetNearestTransform(parent, points), Utils.GetNearestTransform(parent, new[] { At(0, 0) })));
+        Assert.Equal((points[1], points[0], (Transform)null), (Utils.GetClosestTransform(parent, points), Utils.GetFarthestTransform(parent, points), Utils.GetFarthestTransform(parent, new[] { At(0, 0) })));
         Vector3 x = new Vector3(1, 0, 0), z = new Vector3(0, 0, 1);
         Assert.Equal((-90f, 90f, 0f, 5f), (Utils.AngleBetweenVector2(x, z), Utils.AngleBetweenVector2(z, x), Utils.AngleBetweenVector2(x, x), Utils.GetDistance2D(new Vector3(0, 7, 0), new Vector3(3, -2, 4))));
         Assert.Equal((-10f, 20f, 10f, 330f), (Utils.ClampAngle(350, -20, 20), Utils.ClampAngle(90, -20, 380), Utils.NormalizeAngle(370), Utils.NormalizeAngle(-30)));
