@@ -35,7 +35,7 @@ public class GameplayManager : MonoBehaviour
     public void DoubleScore()
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackContinueHanler;
+        options.resultCallback = AdCallbackContinueHandler;
         string myPlacementID = "defaultZone";
 
         if (Advertisement.IsReady(myPlacementID))
@@ -51,7 +51,7 @@ public class GameplayManager : MonoBehaviour
         }
     }
 
-    void AdCallbackContinueHanler(ShowResult result)
+    void AdCallbackContinueHandler(ShowResult result)
     {
         // Only a finished view doubles and banks the score. Skipped or failed results change
         // nothing and load no scene.

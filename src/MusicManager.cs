@@ -8,7 +8,7 @@ using UnityEngine;
 public class MusicManager : SingletonPrefab<MusicManager>
 {
     AudioSource m_audioSourceMain;
-    AudioSource currentAudoSourceMusic;
+    AudioSource currentAudioSourceMusic;
 
     enum Fade
     {
@@ -24,31 +24,31 @@ public class MusicManager : SingletonPrefab<MusicManager>
         int chooseRandomMusicMain = Random.Range(0, CyneVik.GameConstructor.GameConstructor.Instance.musicMain.Length);
         m_audioSourceMain = SoundManager.NewAudioSource(gameObject, "Music", 500, 500, 1, CyneVik.GameConstructor.GameConstructor.Instance.musicMain[chooseRandomMusicMain], true, true, true, false);
         m_audioSourceMain.enabled = true;
-        SeMainMusic();
+        SetMainMusic();
     }
 
     public void UpdateMusicStatus()
     {
         // Ignoring listener volume keeps music independent of the sound toggle, which sets
         // AudioListener.volume.
-        currentAudoSourceMusic.ignoreListenerVolume = true;
-        currentAudoSourceMusic.volume = GetVolumeMusic();
+        currentAudioSourceMusic.ignoreListenerVolume = true;
+        currentAudioSourceMusic.volume = GetVolumeMusic();
     }
 
     float GetVolumeMusic()
     {
         return PlayerPrefsX.GetBool("musicValue", true) ? 1 : 0;
     }
-    public void SeMainMusic()
+    public void SetMainMusic()
     {
-        currentAudoSourceMusic = m_audioSourceMain;
-        currentAudoSourceMusic.enabled = true;
+        currentAudioSourceMusic = m_audioSourceMain;
+        currentAudioSourceMusic.enabled = true;
         UpdateMusicStatus();
     }
     public void FadeIn()
     {
         // Fades in only from silence and only while music is enabled.
-        if (currentAudoSourceMusic.volume <= 0 && PlayerPrefsX.GetBool("musicValue", true))
+        if (currentAudioSourceMusic.volume <= 0 && PlayerPrefsX.GetBool("musicValue", true))
         {
             StartCoroutine(FadeAudio(1f, Fade.In));
         }
@@ -56,7 +56,7 @@ public class MusicManager : SingletonPrefab<MusicManager>
 
     public void FadeOut()
     {
-        if (currentAudoSourceMusic.volume >= 1 && !PlayerPrefsX.GetBool("musicValue", true))
+        if (currentAudioSourceMusic.volume >= 1 && !PlayerPrefsX.GetBool("musicValue", true))
         {
             StartCoroutine(FadeAudio(1f, Fade.Out));
         }
@@ -66,14 +66,14 @@ public class MusicManager : SingletonPrefab<MusicManager>
     {
         // Ramps from 0 to the saved music volume, or from the current volume back to 0. With time 1,
         // i grows by deltaTime each frame, so the ramp lasts about a second.
-        float start = fadeType == Fade.In ? 0.0f : currentAudoSourceMusic.volume;
+        float start = fadeType == Fade.In ? 0.0f : currentAudioSourceMusic.volume;
         float end = fadeType == Fade.In ? GetVolumeMusic() : 0.0f;
         float i = 0.0f;
         float step = 1.0f / time;
         while (i <= 1.0f)
         {
             i += step * Time.deltaTime;
-            currentAudoSourceMusic.volume = Mathf.Lerp(start, end, i);
+            currentAudioSourceMusic.volume = Mathf.Lerp(start, end, i);
             yield return new WaitForSeconds(step * Time.deltaTime);
         }
     }
